@@ -778,7 +778,7 @@ public class Basic_anim : MonoBehaviour {
         if (bot == false) {
 			easy.me.life -= 1;
 			easy.me.UIlife.change (easy.me.life);
-			if (life <= 0) {
+			if (easy.me.life <= 0) {
 				easy.me.finish ();
 			}
 		}

@@ -1,0 +1,6 @@
+// Stand-in for EasyTouch's button (outside package, not its source): only whether it shows.
+using UnityEngine;
+
+public class ETCButton : MonoBehaviour {
+    public bool visible = true;
+}
