@@ -17,6 +17,8 @@ public class Missile : MonoBehaviour {
         Basic_anim victim = other.transform.root.GetComponent<Basic_anim>();
         if (victim != null && victim != mono) {
             other.transform.root.gameObject.SendMessage("takedmg", mono);
+            // Gone at once: no second collider of the same fighter is hit in this frame.
+            gameObject.SetActive(false);
             Destroy(gameObject);
         }
     }
