@@ -138,10 +138,6 @@ namespace UnityEngine {
         public T GetComponentInChildren<T>() { return gameObject.GetComponentInChildren<T>(); }
         public T[] GetComponentsInChildren<T>() { return gameObject.GetComponentsInChildren<T>(); }
 
-        public void SendMessage(string name, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) {
-            gameObject.SendMessage(name, value, options);
-        }
-
         public void BroadcastMessage(string name, object value, SendMessageOptions options = SendMessageOptions.RequireReceiver) {
             gameObject.BroadcastMessage(name, value, options);
         }
