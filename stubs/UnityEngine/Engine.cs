@@ -60,7 +60,7 @@ namespace UnityEngine {
                     if (t.rate > 0) t.at += t.rate; else timers.Remove(t);
                 }
             }
-            foreach (Animator a in objects.Where(g => g.active).SelectMany(g => g.components.OfType<Animator>()).ToList()) a.Tick();
+            foreach (Animator a in Active<Animator>()) a.Tick();
             Message("LateUpdate");
             foreach (KeyValuePair<Object, float> d in doomed.ToList()) {
                 if (d.Value > Time.time + 1e-4f) continue;
@@ -79,8 +79,13 @@ namespace UnityEngine {
             timers.Add(t);
         }
 
+        // The components of type T on the scene's active objects.
+        internal static List<T> Active<T>() {
+            return objects.Where(g => g.active).SelectMany(g => g.components.OfType<T>()).ToList();
+        }
+
         static List<MonoBehaviour> Behaviours(bool started) {
-            return objects.Where(g => g.active).SelectMany(g => g.components.OfType<MonoBehaviour>()).Where(b => b.started == started).ToList();
+            return Active<MonoBehaviour>().Where(b => b.started == started).ToList();
         }
 
         static void Message(string name) {

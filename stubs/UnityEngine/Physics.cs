@@ -3,7 +3,6 @@
 // messages.
 using System;
 using System.Collections.Generic;
-using System.Linq;
 
 namespace UnityEngine {
 
@@ -47,10 +46,12 @@ namespace UnityEngine {
             List<ControllerColliderHit> hits = new List<ControllerColliderHit>();
             foreach (int a in new[] { 1, 0, 2 }) {
                 float m = motion[a];
+                if (m == 0) continue;
                 Collider blocker = null;
-                foreach (Collider c in Physics.Colliders()) {
-                    if (m == 0 || c.isTrigger || c.transform.root == transform.root) continue;
-                    Vector3 lo = min, hi = max, olo = c.min, ohi = c.max;
+                Vector3 lo = min, hi = max;
+                foreach (Collider c in Engine.Active<Collider>()) {
+                    if (c.isTrigger || c.transform.root == transform.root) continue;
+                    Vector3 olo = c.min, ohi = c.max;
                     bool across = true;
                     for (int b = 0; b < 3; b++) {
                         if (b != a && (lo[b] >= ohi[b] - Physics.Eps || hi[b] <= olo[b] + Physics.Eps)) across = false;
@@ -78,10 +79,6 @@ namespace UnityEngine {
         internal const float Eps = 1e-3f;
         static HashSet<KeyValuePair<Collider, Collider>> touching = new HashSet<KeyValuePair<Collider, Collider>>();
 
-        internal static List<Collider> Colliders() {
-            return Engine.objects.Where(g => g.active).SelectMany(g => g.components.OfType<Collider>()).ToList();
-        }
-
         internal static void Reset() { touching.Clear(); }
 
         // Nearest hit; a collider the ray starts inside is skipped. By default layer 2, Ignore Raycast, is.
@@ -89,7 +86,7 @@ namespace UnityEngine {
             hitInfo = new RaycastHit();
             bool found = false;
             Vector3 d = direction.normalized;
-            foreach (Collider c in Colliders()) {
+            foreach (Collider c in Engine.Active<Collider>()) {
                 if ((layerMask & (1 << c.gameObject.layer)) == 0) continue;
                 Vector3 lo = c.min, hi = c.max;
                 float near = float.MinValue, far = float.MaxValue;
@@ -118,7 +115,7 @@ namespace UnityEngine {
         public static RaycastHit[] SphereCastAll(Vector3 origin, float radius, Vector3 direction, float maxDistance) {
             Vector3 d = direction.normalized;
             List<RaycastHit> hits = new List<RaycastHit>();
-            foreach (Collider c in Colliders()) {
+            foreach (Collider c in Engine.Active<Collider>()) {
                 // The distance to a box is convex along the segment: a ternary search finds its least.
                 float a = 0, b = maxDistance;
                 for (int i = 0; i < 40; i++) {
@@ -139,7 +136,7 @@ namespace UnityEngine {
         // Pairs of touching colliders from different roots: with a trigger, OnTriggerEnter/Stay/Exit to
         // both; else, where either has a Rigidbody, OnCollisionEnter to both when they start to touch.
         internal static void Step() {
-            List<Collider> all = Colliders();
+            List<Collider> all = Engine.Active<Collider>();
             HashSet<KeyValuePair<Collider, Collider>> now = new HashSet<KeyValuePair<Collider, Collider>>();
             for (int i = 0; i < all.Count; i++) {
                 for (int j = i + 1; j < all.Count; j++) {
