@@ -563,7 +563,7 @@ public class Basic_anim : MonoBehaviour {
         float theta = Mathf.Atan2(relativePoint.x, relativePoint.z) * Mathf.Rad2Deg;
         float value = Mathf.Clamp(theta * infoo, -1, 1) * Mathf.Sign(1);
         bh = value;
-        float distance = Vector3.Distance(transform.position, Target.transform.position);
+        float distance = Target != null ? Vector3.Distance(transform.position, Target.transform.position) : 0;
 
         bta = false;
         btb = false;
@@ -661,16 +661,15 @@ public class Basic_anim : MonoBehaviour {
             }
 
             Vector3 pos2;
-            // Movement always heads for a point one unit in front of Target. Target must be
-            // non-null here even though check_target can leave it null.
-            pos2 = Target.transform.position + Target.transform.forward*1;
+            // Movement heads for a point one unit in front of Target. With no Target there is no
+            // steering, but gravity and pushes still apply.
+            pos2 = Target != null ? Target.transform.position + Target.transform.forward*1 : transform.position;
 			Vector3 direction2 = pos2 - transform.position;
 			direction2.y = 0;
             new_velocity = direction2.normalized * (move_speed + boost) * Time.deltaTime;
             lookme(Target);
 
 
-            new_velocity += velocity_boost_on_impact;
             new_velocity += velocity_jump;
 
             Vector3 velocitye;

@@ -34,10 +34,10 @@ public class RagDollHelp : MonoBehaviour {
 		aim=gameObject.GetComponentInChildren<AimIK>();
 		meca=gameObject.GetComponentInChildren<Animator>();
 
-		// Every Rigidbody under this object, at any depth, gets a sword component added.
+		// Every Rigidbody under this object, at any depth, gets a sword component unless it has one.
 		rig = gameObject.GetComponentsInChildren<Rigidbody>().ToList();
 		foreach( Rigidbody L in rig){
-			L.gameObject.AddComponent< sword >();
+			if(L.GetComponent< sword >()==null){ L.gameObject.AddComponent< sword >(); }
 		}
 
 		hitreaction=gameObject.GetComponentInChildren<HitReaction>();

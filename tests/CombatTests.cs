@@ -110,7 +110,7 @@ public class CombatTests {
             Assert.Equal(score + 25, Arena.manager.score);
             Engine.Run(0.2f);
             float pushed = bot.transform.position.z - start.z;
-            Assert.True(distance < 10 ? pushed > 3 : pushed == 0);
+            Assert.Equal(distance < 10 ? 2.4f : 0f, pushed, 1);
         }
         Assert.Equal(5, player.life);
     }

@@ -32,9 +32,14 @@ public class FighterTests {
     public void Target_is_another_fighter_tagged_Player_or_stays_unset() {
         Arena.Build();
         new GameObject("statue") { tag = "Player" };
-        bot.tag = "Untagged";
+        bot.tag = player.tag = "Untagged";
+        player.transform.position += Vector3.up;
+        bot.transform.position += Vector3.up;
         Engine.Step();
         Assert.Null(player.Target);
+        Assert.Null(bot.Target);
+        Assert.Equal(0, player.transform.position.y, 3);
+        Assert.Equal(0, bot.transform.position.y, 3);
         bot.tag = "Player";
         Engine.Run(0.6f);
         Assert.Same(bot.gameObject, player.Target);

@@ -11,7 +11,9 @@ public class RagdollTests {
         Arena.Build();
         Engine.Step();
         Basic_anim fighter = Arena.player;
-        Assert.All(fighter.GetComponentsInChildren<Rigidbody>(), r => Assert.Same(fighter, r.GetComponent<sword>().action));
+        // Start once more, as on entering Play mode after the editor has run it.
+        fighter.gameObject.SendMessage("Start");
+        Assert.All(fighter.GetComponentsInChildren<Rigidbody>(), r => Assert.Same(fighter, r.GetComponentsInChildren<sword>().Single().action));
 
         HitReaction reaction = fighter.GetComponent<HitReaction>();
         Assert.Same(fighter.GetComponent<FullBodyBipedIK>(), reaction.ik);
