@@ -1,5 +1,4 @@
 using UnityEngine;
-using ThreadPriority = System.Threading.ThreadPriority;
 
  public class sword : MonoBehaviour 
  {
