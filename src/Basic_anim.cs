@@ -471,13 +471,13 @@ public class Basic_anim : MonoBehaviour {
         }
     }
 	public void dmg_explo(Basic_anim action) {
-		// Knockback falls off with distance: at 4 units, disss is 6, horizontal push is 3 and the
+		// Knockback falls off with distance: at 4 units, distance becomes 6, horizontal push is 3 and the
 		// vertical part is multiplied by 6 again. At 10 or more units there is no push, but one
 		// life is still lost.
-		float disss = Vector3.Distance (transform.position, action.gameObject.transform.position);
-		disss = Mathf.Clamp (10 - disss, 0, 10);
-		Vector3 velo = (transform.position - action.gameObject.transform.position).normalized * disss / 2;
-		velo.y *= disss;
+		float distance = Vector3.Distance (transform.position, action.gameObject.transform.position);
+		distance = Mathf.Clamp (10 - distance, 0, 10);
+		Vector3 velo = (transform.position - action.gameObject.transform.position).normalized * distance / 2;
+		velo.y *= distance;
 		velocity_boost_on_impact += velo;
 		life--;
 		easy.me.score += 25;
@@ -555,12 +555,12 @@ public class Basic_anim : MonoBehaviour {
         pos = Startpos;
 
         bv = 1;
-        float infoo = 5;
-        // Steering aims at Startpos, not Target. The angle is scaled by 5 and clamped, so 12
+        float steer_gain = 5;
+        // Steering aims at Startpos, not Target. The angle is scaled by 5 and clamped, so 0.2
         // degrees or more gives full turn input.
         Vector3 relativePoint = transform.InverseTransformPoint(pos);
         float theta = Mathf.Atan2(relativePoint.x, relativePoint.z) * Mathf.Rad2Deg;
-        float value = Mathf.Clamp(theta * infoo, -1, 1) * Mathf.Sign(1);
+        float value = Mathf.Clamp(theta * steer_gain, -1, 1) * Mathf.Sign(1);
         bh = value;
         float distance = Target != null ? Vector3.Distance(transform.position, Target.transform.position) : 0;
 
@@ -659,25 +659,25 @@ public class Basic_anim : MonoBehaviour {
                 move_speed = 0;
             }
 
-            Vector3 pos2;
+            Vector3 goal;
             // Movement heads for a point one unit in front of Target. With no Target there is no
             // steering, but gravity and pushes still apply.
-            pos2 = Target != null ? Target.transform.position + Target.transform.forward*1 : transform.position;
-			Vector3 direction2 = pos2 - transform.position;
-			direction2.y = 0;
-            new_velocity = direction2.normalized * (move_speed + boost) * Time.deltaTime;
+            goal = Target != null ? Target.transform.position + Target.transform.forward*1 : transform.position;
+			Vector3 direction = goal - transform.position;
+			direction.y = 0;
+            new_velocity = direction.normalized * (move_speed + boost) * Time.deltaTime;
             lookme(Target);
 
 
             new_velocity += velocity_jump;
 
-            Vector3 velocitye;
-            velocitye = Vector3.zero;
+            Vector3 velocity_gravity;
+            velocity_gravity = Vector3.zero;
 
             // Gravity is a flat 9.6 per frame passed to Move, not scaled by deltaTime, and it is
             // turned off in the jump state.
             if (gravity) {
-                velocitye.y -= 9.6f;
+                velocity_gravity.y -= 9.6f;
             }
 
             boost = Mathf.MoveTowards(boost, 0, Time.deltaTime * 60);
@@ -689,9 +689,9 @@ public class Basic_anim : MonoBehaviour {
             velocity = Vector3.zero;
         }
         if(bot == false) {
-			car.Move (velocitye + velocity + velocity_boost_on_impact);
+			car.Move (velocity_gravity + velocity + velocity_boost_on_impact);
 		}else{
-                car.Move (velocitye + velocity + velocity_boost_on_impact);
+                car.Move (velocity_gravity + velocity + velocity_boost_on_impact);
         }
 
             if (hash == Animator.StringToHash("Base Layer.move")) {
@@ -830,15 +830,15 @@ public class Basic_anim : MonoBehaviour {
         } 
     }
 
-    public void lookme(GameObject tt) {
-        if (tt != null && dead == false) {
-            Vector3 pos = tt.transform.position - transform.position;
+    public void lookme(GameObject target) {
+        if (target != null && dead == false) {
+            Vector3 pos = target.transform.position - transform.position;
             pos.y = 0;
             Quaternion rotation = Quaternion.LookRotation(pos);
             transform.rotation = Quaternion.Lerp(transform.rotation, rotation, Time.deltaTime * 4f);
 
             Vector3 posA = transform.position;
-            Vector3 posB = tt.transform.position;
+            Vector3 posB = target.transform.position;
             posA.y = 0;
             posB.y = 0;
             target_distance = Vector3.Distance(posA, posB);
@@ -982,11 +982,11 @@ public class Basic_anim : MonoBehaviour {
 
         RaycastHit hit;
 
-        int layerMask2 = 1 << gameObject.layer;
-        layerMask2 = ~layerMask2;
+        int layerMask = 1 << gameObject.layer;
+        layerMask = ~layerMask;
         Debug.DrawLine(transform.position + new Vector3(0, 0.35f, 0), transform.position + transform.forward * 0.5f + new Vector3(0, 0.35f, 0), Color.red, 1);
         // Short 0.5 probe at knee height, 0.35 up, that ignores this object's layer.
-        if (Physics.Raycast(transform.position + new Vector3(0, 0.35f, 0), transform.forward, out hit, 0.5f, layerMask2)) {
+        if (Physics.Raycast(transform.position + new Vector3(0, 0.35f, 0), transform.forward, out hit, 0.5f, layerMask)) {
 
             surfaceNormal = Vector3.Lerp(surfaceNormal, hit.normal, lerpSpeed * Time.deltaTime);
 

@@ -38,8 +38,8 @@ using UnityEngine;
 				// hit; otherwise each new contact would deal damage again.
 				gameObject.transform.root.BroadcastMessage("ready_to_fight", false);
 				
-				GameObject a = (GameObject)GameObject.Instantiate(easy.me.explosion, other.contacts[0].point, Quaternion.identity);
-			 	Destroy(a, 3f);
+				GameObject effect = (GameObject)GameObject.Instantiate(easy.me.explosion, other.contacts[0].point, Quaternion.identity);
+			 	Destroy(effect, 3f);
 				Debug.Log("OnTriggerStay SWORD");
 			}
 		}
