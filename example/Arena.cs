@@ -69,7 +69,7 @@ public static class Arena {
         Child(f, "GameObject", new Vector3(0, 1.6f, 1));
         HitReaction reaction = f.AddComponent<HitReaction>();
         reaction.effectorHitPoints = new HitPoint[12];
-        for (int i = 0; i < 12; i++) reaction.effectorHitPoints[i] = new HitPoint();
+        for (int i = 0; i < reaction.effectorHitPoints.Length; i++) reaction.effectorHitPoints[i] = new HitPoint();
         reaction.boneHitPoints = new[] { new HitPoint { boneLinks = new[] { new BoneLink() } } };
         f.AddComponent<FullBodyBipedIK>();
         f.AddComponent<AimIK>().solver.bones = new[] { new Bone(), new Bone(), new Bone() };

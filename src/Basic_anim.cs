@@ -290,9 +290,7 @@ public class Basic_anim : MonoBehaviour {
             var anim = toutletemps;
             Debug.Log("ATK" + anim.ready);
             if (anim.attackFX != null) {
-                Vector3 pos;
-
-                pos = transform.position;
+                Vector3 pos = transform.position;
                 // Effects spawn 1.25 up and 0.75 ahead of the character, roughly chest height in
                 // front, and are parented so they follow the character.
                 pos.y += 1.25f;
@@ -355,12 +353,11 @@ public class Basic_anim : MonoBehaviour {
     /// </summary>
     public void Explosion(GameObject expl) {
         Debug.Log("Explosion");
-        GameObject what = Instantiate(expl, transform.position, Quaternion.identity) as GameObject;
-        RaycastHit[] hits;
-        hits = Physics.SphereCastAll(transform.position, 15, transform.up, 15);
+        Instantiate(expl, transform.position, Quaternion.identity);
+        RaycastHit[] hits = Physics.SphereCastAll(transform.position, 15, transform.up, 15);
         for (int i = 0; i < hits.Length; i++) {
             if (hits[i].collider.gameObject != gameObject) {
-                hits[i].collider.gameObject.transform.gameObject.SendMessage("dmg_explo", this, SendMessageOptions.DontRequireReceiver);
+                hits[i].collider.gameObject.SendMessage("dmg_explo", this, SendMessageOptions.DontRequireReceiver);
             }
         }
 
@@ -389,7 +386,7 @@ public class Basic_anim : MonoBehaviour {
     }
     public void Jump() {
         Debug.Log("Jump");
-        AnimatorStateInfo currentState = meca.GetCurrentAnimatorStateInfo((int)0);
+        AnimatorStateInfo currentState = meca.GetCurrentAnimatorStateInfo(0);
         // normalizedTime keeps counting up while a state loops, so the modulo keeps t in 0..1 for
         // the curve.
         float t = currentState.normalizedTime % 1;
@@ -444,7 +441,7 @@ public class Basic_anim : MonoBehaviour {
         action.combo++;
         combo = 0;
 
-        float dmg = UnityEngine.Random.Range(3, 15);
+        int dmg = UnityEngine.Random.Range(3, 15);
         velocity_boost_on_impact = (transform.position - action.gameObject.transform.position).normalized * action.Velo_on_dash;
         // Dash velocity is consumed by the first hit, so one dash pushes only one victim.
         action.Velo_on_dash = 0;
@@ -454,7 +451,7 @@ public class Basic_anim : MonoBehaviour {
         // hits in that window do nothing.
         if (!invu && !dead) {
             invu = true;
-            life -= (int)dmg;
+            life -= dmg;
             Energie = Mathf.Clamp(Energie + 10, 0, 100);
 			meca.SetInteger ("energie", Energie);
 			easy.me.score += UnityEngine.Random.Range(100, 200);
@@ -550,19 +547,13 @@ public class Basic_anim : MonoBehaviour {
 
     }
     public void bot_now() {
-        Vector3 pos;
-
-        pos = Startpos;
-
         bv = 1;
         float steer_gain = 5;
         // Steering aims at Startpos, not Target. The angle is scaled by 5 and clamped, so 0.2
         // degrees or more gives full turn input.
-        Vector3 relativePoint = transform.InverseTransformPoint(pos);
+        Vector3 relativePoint = transform.InverseTransformPoint(Startpos);
         float theta = Mathf.Atan2(relativePoint.x, relativePoint.z) * Mathf.Rad2Deg;
-        float value = Mathf.Clamp(theta * steer_gain, -1, 1) * Mathf.Sign(1);
-        bh = value;
-        float distance = Target != null ? Vector3.Distance(transform.position, Target.transform.position) : 0;
+        bh = Mathf.Clamp(theta * steer_gain, -1, 1);
 
         bta = false;
         btb = false;
@@ -659,10 +650,9 @@ public class Basic_anim : MonoBehaviour {
                 move_speed = 0;
             }
 
-            Vector3 goal;
             // Movement heads for a point one unit in front of Target. With no Target there is no
             // steering, but gravity and pushes still apply.
-            goal = Target != null ? Target.transform.position + Target.transform.forward*1 : transform.position;
+            Vector3 goal = Target != null ? Target.transform.position + Target.transform.forward*1 : transform.position;
 			Vector3 direction = goal - transform.position;
 			direction.y = 0;
             new_velocity = direction.normalized * (move_speed + boost) * Time.deltaTime;
@@ -671,8 +661,7 @@ public class Basic_anim : MonoBehaviour {
 
             new_velocity += velocity_jump;
 
-            Vector3 velocity_gravity;
-            velocity_gravity = Vector3.zero;
+            Vector3 velocity_gravity = Vector3.zero;
 
             // Gravity is a flat 9.6 per frame passed to Move, not scaled by deltaTime, and it is
             // turned off in the jump state.
@@ -732,7 +721,6 @@ public class Basic_anim : MonoBehaviour {
 		if (easy.me.hit_pos == null) {
 			return;
 		} else {
-			float dis = Vector3.Distance (transform.position, easy.me.hit_pos.transform.position);
 			nav.SetDestination (easy.me.hit_pos.transform.position);
 		}
 	}
@@ -880,7 +868,7 @@ public class Basic_anim : MonoBehaviour {
     public int select_action(string select) {
         if (select.ToString() != "no") {
             for (int i = 0; i < Action.Count; i++) {
-                if (Action[i].mode == (Imake)System.Enum.Parse(typeof(Imake), string.Empty + select)) {
+                if (Action[i].mode == (Imake)System.Enum.Parse(typeof(Imake), select)) {
                     return i;
 
 

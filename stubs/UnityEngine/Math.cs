@@ -80,7 +80,6 @@ namespace UnityEngine {
         public static float MoveTowards(float current, float target, float maxDelta) { return Math.Abs(target - current) <= maxDelta ? target : current + Math.Sign(target - current) * maxDelta; }
         public static float Abs(float f) { return Math.Abs(f); }
         public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
-        public static float Sign(float f) { return f >= 0 ? 1 : -1; }
     }
 
     public static class Random {
