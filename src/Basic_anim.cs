@@ -742,8 +742,8 @@ public class Basic_anim : MonoBehaviour {
 		meca.SetFloat("move",Mathf.Lerp(meca.GetFloat("move"),
 			Magnitude
 			, Time.deltaTime / 5));
-#endregion
     }
+#endregion
 	/// <summary>
 	/// While mounted, speed switches to max_mount_speed and the action buttons are hidden. Mount
 	/// must be set and must handle Go_Mount.
